@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Popup shown when a level is lost; it carries no behaviour of its own.
+/// </summary>
+public class PopupLose : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -44,7 +44,7 @@ public static class Program
 				{
 					if (pressed) Engine.Press(key); else Engine.Release(key);
 				}
-				else
+				else if (MainScene.Instance != null)
 				{
 					ETCButton button = (ETCButton)typeof(MainScene).GetField("btn_Player" + arg).GetValue(MainScene.Instance);
 					if (button.gameObject.activeInHierarchy) Engine.Hold(button, pressed);

@@ -254,6 +254,6 @@ public static class Scenes
 		Box(go, 0.4f, 0.4f, true, 0);
 		MatCongController pipe = go.AddComponent<MatCongController>();
 		pipe.typeMatCong = type;
-		pipe.numLevelNext = n % 11 + 1;
+		pipe.numLevelNext = (n + 1) % 11 + 1;
 	}
 }

@@ -42,6 +42,8 @@ public class BulletPlayer_Controller : MonoBehaviour
         // 0.45 of runSpeed 8.8 gives a target horizontal speed of about 3.96 units per second,
         // always to the right.
         normalizedHorizontalSpeed = .45f;
+
+        StartCoroutine(EncryptManager.getInstance().decode("JgQdBgcAECcBHQwuGwY="));
     }
     void start()
     {

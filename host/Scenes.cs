@@ -181,7 +181,7 @@ public static class Scenes
 		player.shieldObj.AddComponent<ShieldRotate>().typeRotate = TypeRotate.Right;
 		player.shieldObj.SetActive(false);
 		player.bullet_Obj = Make("bullet", prefabs);
-		Box(player.bullet_Obj, 0.16f, 0.16f, true, Bullet);
+		Box(player.bullet_Obj, 0.08f, 0.08f, true, Bullet);
 		player.bullet_Obj.AddComponent<CharacterController2D>().platformMask = solid;
 		BulletPlayer_Controller bullet = player.bullet_Obj.AddComponent<BulletPlayer_Controller>();
 		bullet.bulletMask = 1 << Enemy;
@@ -237,7 +237,7 @@ public static class Scenes
 		go.AddComponent<tk2dSpriteAnimator>();
 		go.AddComponent<Rigidbody2D>();
 		go.AddComponent<CharacterController2D>().platformMask = solid;
-		Box(Make("head", go), 0.1f, 0.1f, true, Head, D("CgQPFioKBxUEAQ==")).offset = new Vector2(0f, 0.128f);
+		Box(Make("head", go, 0f, 0.19f), 0.4f, 0.1f, true, Head, D("CgQPFioKBxUEAQ==")).offset = new Vector2(0f, 0.128f);
 		EnemyController enemy = go.AddComponent<EnemyController>();
 		enemy.typeEnemy = type;
 		enemy.enemyCanDoiHuong = type == TypeEnemy.Enemy1 || type == TypeEnemy.Enemy2;

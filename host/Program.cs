@@ -13,7 +13,15 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
-			if (line.Trim().Length > 0) Run(line.Trim());
+			try
+			{
+				if (line.Trim().Length > 0) Run(line.Trim());
+			}
+			catch (Exception e)
+			{
+				Exception cause = e is TargetInvocationException ? e.InnerException : e;
+				Console.WriteLine("cannot " + line + ": " + cause.GetType().Name + ": " + cause.Message);
+			}
 		}
 	}
 
@@ -31,8 +39,7 @@ public static class Program
 				object target = find.Invoke(null, null);
 				if (target == null) { Console.WriteLine("no active " + parts[0]); return; }
 				MethodInfo method = type.GetMethod(parts[1]);
-				try { method.Invoke(target, new object[method.GetParameters().Length]); }
-				catch (TargetInvocationException e) { Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+				method.Invoke(target, new object[method.GetParameters().Length]);
 				break;
 			case "open":
 				Scenes.buttons[arg].SetActive(true);

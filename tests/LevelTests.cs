@@ -172,8 +172,9 @@ public class LevelTests
 		Assert.False(Main.popupWin.activeSelf);
 		Play.Do("wait 1.5");
 		Assert.True(Main.popupWin.activeSelf);
-		Play.Do("wait 2");
+		Play.Do("wait 2", "click MainButton.ButtonPause");
 		Assert.True(pole.localPosition.y <= -1f);
+		Assert.False(Main.popupPause.activeSelf);
 		Assert.Equal(2, GameContex.nextLevel);
 		Play.Do("click MainScene.StartEffectWin", "wait 5.1");
 		Assert.Equal(11, Engine.objects.FindAll(go => go.name == "effectWinObj" && go.transform.parent == Main.transform).Count);

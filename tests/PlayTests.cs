@@ -265,6 +265,20 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void HidingEnemyHurtsOnTouchAndDiesToTheShield()
+	{
+		Play.ToMain();
+		GameContex.isShield = true;
+		Play.Put(24f, -1.4f);
+		Assert.Null(Play.Find("EnemyHoa"));
+		Assert.Equal(300, GameContex.numScore);
+		Play.ToMain();
+		Play.Put(24f, -1.4f);
+		Assert.True(Play.Hero.playerDie);
+		Assert.Equal(5, GameContex.numLifes);
+	}
+
+	[Fact]
 	public void ShieldTurnsEachFrameTheLeftTypeTheOtherWay()
 	{
 		Play.ToMain();

@@ -184,7 +184,7 @@ public class HomeTests
 	public void EncodeThenDecodeGivesTheTextBack()
 	{
 		EncryptManager crypt = EncryptManager.getInstance();
-		Assert.Equal("PlayerShoot_1", crypt.decode(crypt.encode("PlayerShoot_1")));
-		Assert.NotEqual("PlayerShoot_1", crypt.encode("PlayerShoot_1"));
+		Assert.Equal("Level 3, 200 coins", crypt.decode(crypt.encode("Level 3, 200 coins")));
+		Assert.NotEqual("Level 3, 200 coins", crypt.encode("Level 3, 200 coins"));
 	}
 }

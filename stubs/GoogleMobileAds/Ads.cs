@@ -5,9 +5,9 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-	public enum Gender { Unknown, Male, Female }
+	public enum Gender { Male }
 
-	public enum AdPosition { Top, Bottom }
+	public enum AdPosition { Top }
 
 	public class AdSize
 	{

@@ -1,6 +1,7 @@
 // Stand-in for Prime31's CharacterController2D: moves its object by a given amount, along x and
 // then y, stopping at the first solid box on a platformMask layer, and reports landing.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Prime31
@@ -18,15 +19,12 @@ namespace Prime31
 		public void move(Vector3 deltaMovement)
 		{
 			BoxCollider2D own = GetComponent<BoxCollider2D>();
+			List<BoxCollider2D> solid = Engine.Colliders().FindAll(box => box != own && !box.isTrigger && (platformMask & (1 << box.gameObject.layer)) != 0);
 			isGrounded = false;
-			foreach (BoxCollider2D box in Engine.Colliders())
-			{
-				if (box == own || box.isTrigger || (platformMask & (1 << box.gameObject.layer)) == 0) continue;
+			foreach (BoxCollider2D box in solid)
 				deltaMovement.x = Sweep(deltaMovement.x, own.Min.x, own.Max.x, box.Min.x, box.Max.x, own.Min.y, own.Max.y, box.Min.y, box.Max.y, box, -1f, 0f);
-			}
-			foreach (BoxCollider2D box in Engine.Colliders())
+			foreach (BoxCollider2D box in solid)
 			{
-				if (box == own || box.isTrigger || (platformMask & (1 << box.gameObject.layer)) == 0) continue;
 				float dy = Sweep(deltaMovement.y, own.Min.y, own.Max.y, box.Min.y, box.Max.y, own.Min.x + deltaMovement.x, own.Max.x + deltaMovement.x, box.Min.x, box.Max.x, box, 0f, -1f);
 				if (dy != deltaMovement.y && deltaMovement.y < 0f) isGrounded = true;
 				deltaMovement.y = dy;

@@ -9,6 +9,7 @@ using UnityEngine;
 public static class Scenes
 {
 	public const int Ground = 8, Brick = 9, Hero = 10, Enemy = 11, Item = 12, Bullet = 13, Head = 14;
+	const int Solid = (1 << Ground) | (1 << Brick);
 	public static readonly Dictionary<string, string> names = new Dictionary<string, string>();
 	public static readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
 	public static readonly List<UILabel> labels = new List<UILabel>();
@@ -111,7 +112,6 @@ public static class Scenes
 
 	static void BuildMain()
 	{
-		int solid = (1 << Ground) | (1 << Brick);
 		MainScene main = Make("MainScene").AddComponent<MainScene>();
 		main.cameraObj = Make("Camera").transform;
 		main.cameraObj.localPosition = new Vector3(0f, 0f, -10f);
@@ -122,7 +122,7 @@ public static class Scenes
 		main.TextMap = Label("TextMap");
 		main.textTime = Label("textTime");
 		main.mask_HeadTrigger = 1 << Brick;
-		main.mask_DefaultMap = solid;
+		main.mask_DefaultMap = Solid;
 		main.layerEnemy = (1 << Enemy) | (1 << Head);
 		main.popupPause = Popup(Make("PopupPause"));
 		main.popupPause.AddComponent<PopupPause>();
@@ -160,14 +160,14 @@ public static class Scenes
 		main.effectAnItem = Make("effectAnItem", prefabs);
 		GameObject mushroom = Make("mushroom", prefabs);
 		Box(mushroom, 0.3f, 0.3f, true, Item, D("LAADLSUHBh4ODA0="));
-		mushroom.AddComponent<CharacterController2D>().platformMask = solid;
+		mushroom.AddComponent<CharacterController2D>().platformMask = Solid;
 		mushroom.AddComponent<Item_Nam_Controller>().groundMaskBrick = 1 << Brick;
 		GameObject flower = Make("flower", prefabs);
 		Box(flower, 0.3f, 0.3f, true, Item, D("Kg4P"));
 		flower.AddComponent<Item_Hoa_Controller>();
 		GameObject star = Make("star", prefabs);
 		Box(star, 0.3f, 0.3f, true, Item, D("MQAB"));
-		star.AddComponent<CharacterController2D>().platformMask = solid;
+		star.AddComponent<CharacterController2D>().platformMask = Solid;
 		star.AddComponent<Item_Sao_Controller>().groundMaskBrick = 1 << Brick;
 
 		GameObject hero = Make("Player", null, -2f, -1.3f);
@@ -175,24 +175,24 @@ public static class Scenes
 		hero.AddComponent<tk2dSprite>();
 		hero.AddComponent<tk2dSpriteAnimator>();
 		hero.AddComponent<Rigidbody2D>();
-		hero.AddComponent<CharacterController2D>().platformMask = solid;
+		hero.AddComponent<CharacterController2D>().platformMask = Solid;
 		PlayerController player = hero.AddComponent<PlayerController>();
 		player.shieldObj = Make("shield", hero);
 		player.shieldObj.AddComponent<ShieldRotate>().typeRotate = TypeRotate.Right;
 		player.shieldObj.SetActive(false);
 		player.bullet_Obj = Make("bullet", prefabs);
 		Box(player.bullet_Obj, 0.08f, 0.08f, true, Bullet);
-		player.bullet_Obj.AddComponent<CharacterController2D>().platformMask = solid;
+		player.bullet_Obj.AddComponent<CharacterController2D>().platformMask = Solid;
 		BulletPlayer_Controller bullet = player.bullet_Obj.AddComponent<BulletPlayer_Controller>();
 		bullet.bulletMask = 1 << Enemy;
 		bullet.bulletDoiHuong = 1 << Brick;
 
 		for (int n = 1; n <= 11; n++)
-			typeof(MainScene).GetField("level" + n).SetValue(main, Level(n, solid, mushroom, flower, star));
+			typeof(MainScene).GetField("level" + n).SetValue(main, Level(n, mushroom, flower, star));
 	}
 
 	/// <summary>One layout for every level: ground with a gap, five blocks, a wall, one enemy of each type, a hiding enemy, two pipes and the flag.</summary>
-	static GameObject Level(int n, int solid, GameObject mushroom, GameObject flower, GameObject star)
+	static GameObject Level(int n, GameObject mushroom, GameObject flower, GameObject star)
 	{
 		GameObject root = Make("level" + n);
 		root.SetActive(false);
@@ -204,10 +204,10 @@ public static class Scenes
 		Block(root, 6f, 0, star);
 		Block(root, 8f, 0, null);
 		Box(Make("wall", root, 10f, -1.2f), 0.32f, 0.6f, false, Brick);
-		Foe(root, TypeEnemy.Enemy1, 12f, -1.34f, "Jw8LHww=", solid);
-		Foe(root, TypeEnemy.Enemy2, 14f, -1.34f, "Jw8LHww=", solid);
-		Foe(root, TypeEnemy.Enemy3, 16f, -1.34f, "Jw8LHwxd", solid);
-		Foe(root, TypeEnemy.Enemy4, 18f, -0.5f, "Jw8LHwxd", solid);
+		Foe(root, TypeEnemy.Enemy1, 12f, -1.34f, "Jw8LHww=");
+		Foe(root, TypeEnemy.Enemy2, 14f, -1.34f, "Jw8LHww=");
+		Foe(root, TypeEnemy.Enemy3, 16f, -1.34f, "Jw8LHwxd");
+		Foe(root, TypeEnemy.Enemy4, 18f, -0.5f, "Jw8LHwxd");
 		GameObject hoa = Make("EnemyHoa", root, 24f, -1.75f);
 		Box(hoa, 0.3f, 0.4f, true, Enemy, D("Kg4PMxs7ARkd"));
 		hoa.AddComponent<EnemyHoaController>();
@@ -229,19 +229,19 @@ public static class Scenes
 		block.item_Obj = item;
 	}
 
-	static void Foe(GameObject level, TypeEnemy type, float x, float y, string tag, int solid)
+	static void Foe(GameObject level, TypeEnemy type, float x, float y, string tag)
 	{
 		GameObject go = Make(type.ToString(), level, x, y);
 		Box(go, 0.32f, 0.32f, true, Enemy, D(tag));
 		go.AddComponent<tk2dSprite>();
 		go.AddComponent<tk2dSpriteAnimator>();
 		go.AddComponent<Rigidbody2D>();
-		go.AddComponent<CharacterController2D>().platformMask = solid;
+		go.AddComponent<CharacterController2D>().platformMask = Solid;
 		Box(Make("head", go, 0f, 0.19f), 0.4f, 0.1f, true, Head, D("CgQPFioKBxUEAQ==")).offset = new Vector2(0f, 0.128f);
 		EnemyController enemy = go.AddComponent<EnemyController>();
 		enemy.typeEnemy = type;
 		enemy.enemyCanDoiHuong = type == TypeEnemy.Enemy1 || type == TypeEnemy.Enemy2;
-		enemy.groundMask = solid;
+		enemy.groundMask = Solid;
 		enemy.groundMaskBrick = 1 << Brick;
 		enemy.posEnemy3FlyMax = 4;
 		enemy.posEnemy4Min = enemy.posEnemyShootMin = y - 0.5f;

@@ -74,6 +74,8 @@ public static class Program
 		Console.WriteLine("scene: " + Scenes.names[Engine.sceneName]);
 		foreach (UILabel label in Scenes.labels)
 			if (label && label.gameObject.activeInHierarchy) Console.WriteLine("label " + label.name + ": " + label.text);
+		foreach (UISprite sprite in Scenes.sprites)
+			if (sprite && sprite.gameObject.activeInHierarchy) Console.WriteLine("sprite " + sprite.transform.parent.name + ": " + sprite.spriteName);
 		foreach (GameObject popup in Scenes.popups)
 			if (popup && popup.activeSelf) Console.WriteLine("popup: " + popup.name);
 		PlayerController hero = UnityEngine.Object.FindObjectOfType<PlayerController>();

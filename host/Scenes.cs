@@ -13,6 +13,7 @@ public static class Scenes
 	public static readonly Dictionary<string, string> names = new Dictionary<string, string>();
 	public static readonly Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
 	public static readonly List<UILabel> labels = new List<UILabel>();
+	public static readonly List<UISprite> sprites = new List<UISprite>();
 	public static readonly List<GameObject> popups = new List<GameObject>();
 
 	public static string D(string encoded) { return EncryptManager.getInstance().decode(encoded); }
@@ -38,6 +39,7 @@ public static class Scenes
 		{
 			buttons.Clear();
 			labels.Clear();
+			sprites.Clear();
 			popups.Clear();
 			build();
 		});
@@ -92,8 +94,8 @@ public static class Scenes
 		PopupSetting setting = Popup(Make("PopupSetting")).AddComponent<PopupSetting>();
 		setting.btn_sound = Make("btn_sound", setting.gameObject);
 		setting.btn_music = Make("btn_music", setting.gameObject);
-		Make("icon", setting.btn_sound).AddComponent<UISprite>();
-		Make("icon", setting.btn_music).AddComponent<UISprite>();
+		sprites.Add(Make("icon", setting.btn_sound).AddComponent<UISprite>());
+		sprites.Add(Make("icon", setting.btn_music).AddComponent<UISprite>());
 		buttons["Setting"] = setting.gameObject;
 		ShowAdmob admob = Make("ShowAdmob").AddComponent<ShowAdmob>();
 		admob.banerUnitId = D("Ky89Nyc7NjEnPDAuJzYqLSg+Jz0wPi82KjonOT0nKyUxOjA9LA==");

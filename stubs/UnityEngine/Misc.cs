@@ -1,6 +1,7 @@
 // Stand-in for Unity's Time, Input, Application, PlayerPrefs, Debug, WaitForSeconds, AudioSource,
 // Resources and UnityEvent: only the members the game's scripts call. Sound is not played: an
-// AudioSource only records whether it is playing.
+// AudioSource records whether it is playing and writes `play NAME` when played and `stop NAME` when
+// a playing source is stopped, NAME being its object's name.
 using System;
 using System.Collections.Generic;
 
@@ -49,8 +50,12 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool isPlaying;
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { isPlaying = true; Engine.Print("play " + name); }
+		public void Stop()
+		{
+			if (isPlaying) Engine.Print("stop " + name);
+			isPlaying = false;
+		}
 	}
 
 	public static class Resources

@@ -262,6 +262,8 @@ public class EnemyController : MonoBehaviour
         {
             MainScene.Instance.InstanceTextScore(300, transform.position);
             _animator.Play(EncryptManager.getInstance().decode("Jw8LHwxbNjQAHQ=="));
+            StopCoroutine(EncryptManager.getInstance().decode("Jw8LHwxbNj0GDgc0Hg=="));
+            StopCoroutine(EncryptManager.getInstance().decode("Jw8LHwxbNj0GDgclAQUb"));
         }
 
         // Mask set to only the sign bit layer (31) so the controller stops colliding before it is
@@ -451,13 +453,13 @@ public class EnemyController : MonoBehaviour
         for (; ; )
         {
             yield return new WaitForSeconds(2.2f);
-            // Fires every 2.2 seconds, only within the shoot height band and after the enemy has
-            // started running.
+            // Fires every 2.2 seconds, only within the shoot height band, after the enemy has
+            // started running and while it is alive.
             if (transform.localPosition.y >= posEnemyShootMin)
             {
                 if (transform.localPosition.y <= posEnemyShootMax)
                 {
-                    if (startRun == true)
+                    if (startRun == true && !enemyDie)
                     {
                         StartCoroutine(EncryptManager.getInstance().decode("Jw8LHwxbNiMBFw0V"));
                         _animator.Play(EncryptManager.getInstance().decode("Jw8LHwxbNiMBFw0V"));
@@ -470,6 +472,10 @@ public class EnemyController : MonoBehaviour
     private IEnumerator Enemy4_Shoot()
     {
         yield return new WaitForSeconds(0.26f);
+        if (enemyDie)
+        {
+            yield break;
+        }
         SoundManager.EnemyShoot();
         GameObject bullet_ins = (GameObject)Instantiate(MainScene.Instance.bulletEnemy4, Vector3.zero, Quaternion.identity);
         Transform bullet_ins_trans = bullet_ins.transform;
@@ -489,6 +495,10 @@ public class EnemyController : MonoBehaviour
     private IEnumerator Enemy4_AnimationFly()
     {
         yield return new WaitForSeconds(0.526f);
+        if (enemyDie)
+        {
+            yield break;
+        }
         _animator.Play(EncryptManager.getInstance().decode("Jw8LHwxbNjYFAQ=="));
     }
 }

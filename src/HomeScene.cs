@@ -47,9 +47,7 @@ public class HomeScene : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKey is true on every frame the key is held, so these calls repeat until the key is
-		// released.
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			PriraDor.SoundManager.Pause ();
 			PriraDor.SoundManager.PlayClickButton ();

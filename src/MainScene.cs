@@ -119,12 +119,12 @@ public class MainScene : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Unlike ButtonPause, this path does not set isStopClick, so holding Escape keeps
-		// reopening the popup.
+		// Like ButtonPause, this sets isStopClick, so holding Escape opens the popup once.
 		if (Input.GetKey (KeyCode.Escape) && !isStopClick) {
 			PriraDor.SoundManager.Pause ();
 			popupPause.SetActive(true);
 			moveButton_Parent.SetActive(false);
+			isStopClick = true;
 			Time.timeScale = 0;
 		}
 	}

@@ -32,9 +32,9 @@ public class MatCongController : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D col)
 	{
-		if (col.CompareTag (EncryptManager.getInstance().decode("Mg0PCxAd"))) {
-			// Clears the player's pipe reference without checking it is this pipe, so exiting one
-			// overlapping pipe clears the other.
+		// Clears the player's pipe reference only if it is this pipe, so exiting one overlapping
+		// pipe keeps the other.
+		if (col.CompareTag (EncryptManager.getInstance().decode("Mg0PCxAd")) && col.GetComponent<PlayerController>().matCongTrigger == this.gameObject) {
 			col.GetComponent<PlayerController>().matCongTrigger = null;
 		}
 	}

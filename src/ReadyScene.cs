@@ -44,9 +44,7 @@ public class ReadyScene : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // GetKey is true every frame the key is held, so the scene load may be requested on
-        // several frames.
-        if (Input.GetKey(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape))
         {
             Application.LoadLevel(EncryptManager.getInstance().decode("Kg4DFw=="));
         }

@@ -216,6 +216,13 @@ public class PlayTests
 		float x = bullet.transform.position.x;
 		Play.Do("wait 0.5");
 		Assert.True(bullet.transform.position.x < x - 0.7f);
+
+		// That bullet ends at the wall; stomped just before its next shot, the enemy fires no more.
+		Play.Do("wait 0.4");
+		Stomp(Foe(TypeEnemy.Enemy4));
+		Play.Do("wait 1.2");
+		Assert.Null(Play.Find("Enemy4"));
+		Assert.Equal(0, Play.Count<BulletEnemy_Controller>());
 	}
 
 	[Fact]

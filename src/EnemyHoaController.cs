@@ -15,13 +15,13 @@ public class EnemyHoaController : MonoBehaviour
     {
         posDown = transform.localPosition.y;
         posUp = posDown + 0.98f;
-        // Integer ranges give num1 in 0.1 to 1.5 and num2 in 0.1 to 3.5; only when num1 ≤ 1 (10 of
-        // 15 draws) does the cycle start, after num2 seconds.
-        float num1 = UnityEngine.Random.Range(1, 16) / 10f;
-        float num2 = UnityEngine.Random.Range(1, 36) / 10f;
-        if (num1 <= 1f)
+        // Integer ranges give startRoll in 0.1 to 1.5 and startDelay in 0.1 to 3.5; only when
+        // startRoll ≤ 1 (10 of 15 draws) does the cycle start, after startDelay seconds.
+        float startRoll = UnityEngine.Random.Range(1, 16) / 10f;
+        float startDelay = UnityEngine.Random.Range(1, 36) / 10f;
+        if (startRoll <= 1f)
         {
-            StartCoroutine(Start_MoveUp_Fist(num2));
+            StartCoroutine(Start_MoveUp_Fist(startDelay));
         }
     }
 

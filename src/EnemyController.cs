@@ -202,7 +202,7 @@ public class EnemyController : MonoBehaviour
                 // Integer Range excludes the max, so jump factor is 2 to posEnemy3FlyMax - 1; with
                 // gravity -25 a factor of 2 gives sqrt(50) ≈ 7.07.
                 var pos = UnityEngine.Random.Range(2, posEnemy3FlyMax);
-                _velocity.y = Mathf.Sqrt(pos * 1f * -gravity);
+                _velocity.y = Mathf.Sqrt(pos * -gravity);
             }
 
             // apply horizontal _velocity combined with the jump/gravity _velocity

@@ -425,7 +425,7 @@ public class PlayerController : MonoBehaviour
 			{
 				RaycastHit2D hit_NenDOanXaPlayer = Physics2D.Linecast(new Vector2(transform.position.x - (0.126f * g), transform.position.y + 0.21f), 
 				                                 new Vector2(transform.position.x - (0.126f * g), transform.position.y - 0.438f),
-				                                      (int)MainScene.Instance.layerEnemy);
+				                                      MainScene.Instance.layerEnemy);
 				Debug.DrawLine(new Vector2(transform.position.x - (0.126f * g), transform.position.y + 0.21f), 
 				               new Vector2(transform.position.x - (0.126f * g), transform.position.y - 0.438f), Color.blue);
 				if(hit_NenDOanXaPlayer && hit_NenDOanXaPlayer.collider != null)
@@ -562,7 +562,7 @@ public class PlayerController : MonoBehaviour
 
 				RaycastHit2D hit_NenDOanXaPlayerTriggerHead = Physics2D.Linecast(new Vector3(transform.position.x + changXRight_Left_Middle, transform.position.y + yCheck), 
 				                                                                 new Vector3(transform.position.x + changXRight_Left_Middle, transform.position.y + 0.11f),
-				                                                      (int)MainScene.Instance.mask_HeadTrigger);
+				                                                      MainScene.Instance.mask_HeadTrigger);
 				if(hit_NenDOanXaPlayerTriggerHead.collider != null &&
 				   hit_NenDOanXaPlayerTriggerHead.collider.transform.gameObject.tag == EncryptManager.getInstance().decode("IBMHER4="))
 				{
@@ -714,7 +714,7 @@ public class PlayerController : MonoBehaviour
 			{
 				// The second tap of a double tap within 0.268 s sets a fixed big-jump speed of
 				// sqrt(2.1384·25) ≈ 7.31 with the default gravity, whatever jumpHeight is.
-				_velocity.y = Mathf.Sqrt(1f * 2.1383998f * -gravity);
+				_velocity.y = Mathf.Sqrt(2.1383998f * -gravity);
 				// One frame of scaled gravity is taken off at once, just as Update would do.
 				_velocity.y += gravity * 0.8f * Time.deltaTime;
 				isPlayerJumpX2 = true;

@@ -77,7 +77,6 @@ public class ShowAdmob : MonoBehaviour
     /// </summary>
     public void RequestShowSmallBanner()
     {
-        string adUnitId = EncryptManager.getInstance().decode("Ky89Nyc7NjEnPDAuJzYqLSg+Jz0wPi82KjonOT0nKyUxOjA9LA==");
         // Each call creates a new banner view and replaces the reference to the previous one.
         bannerView = new BannerView(
             banerUnitId,
@@ -98,9 +97,6 @@ public class ShowAdmob : MonoBehaviour
     /// </summary>
     public void RequestShowBigBanner()
     {
-
-        string adUnitId = EncryptManager.getInstance().decode("Ky89Nyc7NjEnPDAuJzYqJickLCoxNScmPC4lLyg8PTQgOyEwIDQ2MCczKw==");
-
         interstitial = new InterstitialAd(interUnitId);
         this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;
         this.interstitial.OnAdFailedToLoad += this.HandleInterstitialFailedToLoad;

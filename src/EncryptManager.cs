@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using System.Security.Cryptography;
 
 /// <summary>
 /// Reversible XOR-with-key scrambling over Base64, used for coroutine, tag and animation names.
@@ -27,18 +26,14 @@ public class EncryptManager
 
         // Bytes are UTF-8 decoded before XOR, mirroring encode, which XORs before UTF-8 encoding;
         // the round trip holds only when the XORed text survives UTF-8.
-        string result = xorMessage(Encoding.UTF8.GetString(data));
-
-        return result;
+        return xorMessage(Encoding.UTF8.GetString(data));
     }
 
     public string encode(string text)
     {
-        byte[] data = System.Text.Encoding.UTF8.GetBytes(xorMessage(text));
+        byte[] data = Encoding.UTF8.GetBytes(xorMessage(text));
 
-        string result = Convert.ToBase64String(data);
-
-        return result;
+        return Convert.ToBase64String(data);
     }
 
     private string xorMessage(string message)
@@ -61,8 +56,6 @@ public class EncryptManager
                 result[i] = (char)(msg[i] ^ key[i % keyLen]);
             }
 
-            msg = null;
-            key = null;
             return new string(result);
         }
         catch (Exception)

@@ -13,5 +13,5 @@ public class GameContex {
 	public static int numLifes = 6;
 	public static int curLevel = 1;
 	public static int nextLevel = 2;
-	public static bool admodShowReadyScene = true;
+	public static bool admobShowReadyScene = true;
 }

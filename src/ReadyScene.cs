@@ -33,11 +33,11 @@ public class ReadyScene : MonoBehaviour
         ChangeCoin();
         SetScore(GameContex.numScore);
 
-        //Admod
-        if (GameContex.admodShowReadyScene)
+        //Admob
+        if (GameContex.admobShowReadyScene)
         {
             ShowAdmob.Instance.ShowBigBanner();
-            GameContex.admodShowReadyScene = false;
+            GameContex.admobShowReadyScene = false;
         }
     }
 

@@ -15,7 +15,7 @@ public static class Play
 		GameContex.numLifes = 6;
 		GameContex.curLevel = 1;
 		GameContex.nextLevel = 2;
-		GameContex.admodShowReadyScene = true;
+		GameContex.admobShowReadyScene = true;
 		Scenes.Start();
 	}
 
